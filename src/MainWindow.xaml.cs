@@ -155,6 +155,7 @@ namespace Folder_Sync_Lord
             appdata.mHeigth = atop;
             atop = Math.Round(this.Width, 0);
             appdata.mWidth = atop;
+            appdata.mWindowState = this.WindowState == System.Windows.WindowState.Maximized;
                       
             //Save List Values From Comboboxes
             ArrayList tsources = new ArrayList();

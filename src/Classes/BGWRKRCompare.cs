@@ -290,7 +290,7 @@ namespace Folder_Sync_Lord.Classes
 
             string fnt = "";
 
-            for (int i = 0; i <= cnt; i++)
+            for (int i = 0; i <= cnt && i < FilesFullNameTMP.Count; i++)
             {
                 cntr = cntr + 1;
                 fnt = FilesFullNameTMP[i].ToString().Replace(src, trg);
