@@ -8,9 +8,10 @@ using Folder_Sync_Lord.Data;
 namespace Folder_Sync_Lord.Classes
 {
     /// <summary>
-    /// Copies the modified and new files from Source to Target on a BackgroundWorker, then
-    /// deletes the Target-only files and folders when asked. A file's counterpart is its full
-    /// name with Source replaced by Target, as in BGWRKRCompare.
+    /// Copies the modified and new files to the other side on a BackgroundWorker, then deletes
+    /// the Target-only files and folders when asked. A file's counterpart is its full name with
+    /// its own root replaced by the other one, as in BGWRKRCompare, so modified files may go the
+    /// other way than new ones.
     /// </summary>
     class BGWRKRSync
     {
@@ -147,15 +148,16 @@ namespace Folder_Sync_Lord.Classes
         }
 
         /// <summary>
-        /// Copies the file over its counterpart under Target. A failure is logged and the file is
-        /// skipped.
+        /// Copies the file over its counterpart on the other side. One root may lie inside the
+        /// other, so the longer one is tested first. A failure is logged and the file is skipped.
         /// </summary>
         private bool CopyFile(FileSL f)
         {
             reporter = "Copying: " + f.AFSL1Name;
+            bool underTarget = trg.Length > src.Length ? f.AFSL2FullName.StartsWith(trg) : !f.AFSL2FullName.StartsWith(src);
             try
             {
-                File.Copy(f.AFSL2FullName, f.AFSL2FullName.Replace(src, trg), true);
+                File.Copy(f.AFSL2FullName, underTarget ? f.AFSL2FullName.Replace(trg, src) : f.AFSL2FullName.Replace(src, trg), true);
                 return true;
             }
             catch (Exception ex)

@@ -131,6 +131,8 @@ namespace Folder_Sync_Lord.Windows
             {
                 if (rbNSTT.IsChecked == true)
                 {
+                    Source = src;
+                    Target = trg;
                     FilesNewCopy = FilesSrcNew;
                     FilesNewDelete = FilesTrgNew;
                 }

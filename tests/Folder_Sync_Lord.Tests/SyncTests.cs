@@ -74,6 +74,25 @@ namespace Folder_Sync_Lord.Tests
         }
 
         [Fact]
+        public void ModifiedFilesGoTargetToSourceWhileNewFilesGoSourceToTarget()
+        {
+            using (TempTree tree = new TempTree())
+            {
+                string src, trg;
+                BGWRKRSync sync = Prepare(tree, out src, out trg);
+                sync.FilesModCopy[0] = Row(trg, "mod.txt");
+                sync.cDeleteFiles = true;
+                sync.cDeleteFolders = true;
+
+                TempTree.Run(() => sync.Start(src, trg), () => sync.completed);
+
+                Assert.Equal("old", File.ReadAllText(Path.Combine(src, "mod.txt")));
+                Assert.Equal("fresh", File.ReadAllText(Path.Combine(trg, "sub", "new.txt")));
+                Assert.True(File.Exists(Path.Combine(src, "sub", "new.txt")));
+            }
+        }
+
+        [Fact]
         public void MergeWithDeleteOptionsOffDeletesNothing()
         {
             using (TempTree tree = new TempTree())
