@@ -521,10 +521,10 @@ namespace Folder_Sync_Lord
         //Stop Whole Thing
         private void bStop_Click(object sender, RoutedEventArgs e)
         {
-            // Only sets the flag. The polling loops in Compare see it, cancel their worker and
-            // return, leaving Merge disabled.
+            // The polling loops in Compare see the flag, cancel their worker and, once it has
+            // finished, enable the inputs again and return, leaving Merge disabled.
             stop = true;
-            EnDi(true);
+            bStop.IsEnabled = false;
             dispatcherTimer.Stop();      
         } 
         
@@ -702,6 +702,7 @@ namespace Folder_Sync_Lord
 
             if (stop == true)
             {
+                EnDi(true);
                 return;
             }
             #endregion
@@ -756,6 +757,7 @@ namespace Folder_Sync_Lord
            
             if (stop == true)
             {
+                EnDi(true);
                 return;
             }
 
@@ -793,6 +795,7 @@ namespace Folder_Sync_Lord
                 {
                     bgw.bw.CancelAsync();
                     do { System.Windows.Forms.Application.DoEvents(); } while (bgw.completed != true);
+                    EnDi(true);
                     return;
                 }
                 pbCompare.Value = bgw.cntr;
@@ -843,6 +846,7 @@ namespace Folder_Sync_Lord
                 {
                     bgw1.bw.CancelAsync();
                     do { System.Windows.Forms.Application.DoEvents(); } while (bgw1.completed != true);
+                    EnDi(true);
                     return;
                 }
                 pbCompare.Value = bgw1.cntr;

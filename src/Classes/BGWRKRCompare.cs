@@ -64,7 +64,7 @@ namespace Folder_Sync_Lord.Classes
         /// Incremented once per source file examined, by the single loop or by all four worker
         /// threads, as a running count of progress.
         /// </summary>
-        public double cntr = 0;
+        public int cntr = 0;
         int cnt = 0;
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace Folder_Sync_Lord.Classes
 
             for (int i = 0; i <= cnt && i < FilesFullNameTMP.Count; i++)
             {
-                cntr = cntr + 1;
+                Interlocked.Increment(ref cntr);
                 fnt = FilesFullNameTMP[i].ToString().Replace(src, trg);
                 int idx = FilesFullNameTMP1.IndexOf((fnt));
                 if (idx >= 0)
@@ -350,7 +350,7 @@ namespace Folder_Sync_Lord.Classes
             // Second range, indexes cnt + 1 to 2 × cnt.
             for (int i = cnt+1; i <= cnt+cnt; i++)
             {
-                cntr = cntr + 1;
+                Interlocked.Increment(ref cntr);
                 fnt = FilesFullNameTMP[i].ToString().Replace(src, trg);
                 int idx = FilesFullNameTMP1.IndexOf((fnt));
                 if (idx >= 0)
@@ -408,7 +408,7 @@ namespace Folder_Sync_Lord.Classes
             // Third range, indexes 2 × cnt + 1 to 3 × cnt.
             for (int i = cnt + cnt +1; i <= cnt + cnt+cnt; i++)
             {
-                cntr = cntr + 1;
+                Interlocked.Increment(ref cntr);
                 fnt = FilesFullNameTMP[i].ToString().Replace(src, trg);
                 int idx = FilesFullNameTMP1.IndexOf((fnt));
                 if (idx >= 0)
@@ -467,7 +467,7 @@ namespace Folder_Sync_Lord.Classes
             // items from the division.
             for (int i = cnt + cnt + cnt+1; i <= FilesFullNameTMP.Count-1; i++)
             {
-                cntr = cntr + 1;
+                Interlocked.Increment(ref cntr);
                 fnt = FilesFullNameTMP[i].ToString().Replace(src, trg);
                 int idx = FilesFullNameTMP1.IndexOf((fnt));
                 if (idx >= 0)

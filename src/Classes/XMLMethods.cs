@@ -46,13 +46,13 @@ namespace Folder_Sync_Lord.Classes
 
             XmlSerializer serializer = new XmlSerializer(typeof(AppData));
 
-            TextReader reader = new StreamReader(filename);
+            // The reader is closed even when the XML does not match AppData.
+            using (TextReader reader = new StreamReader(filename))
+            {
+                AppData serAppData = (AppData)serializer.Deserialize(reader);
 
-            AppData serAppData = (AppData)serializer.Deserialize(reader);
-
-            reader.Close();
-
-            return serAppData;
+                return serAppData;
+            }
         }
     }
 }

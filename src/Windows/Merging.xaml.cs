@@ -146,11 +146,11 @@ namespace Folder_Sync_Lord.Windows
                 foreach (FileSL f in FilesNewCopy)
                 {
                     string destdir = f.AFSL2FullName;
-                    // Rebuilds the destination folder by swapping the root prefix and stripping
-                    // the file name; Replace hits every match, so a path repeating the root or
-                    // name text is altered there too.
+                    // Rebuilds the destination folder by swapping the root prefix and cutting
+                    // the file name off the end; Replace hits every match, so a path repeating
+                    // the root text is altered there too.
                     destdir = destdir.Replace(Source, Target);
-                    destdir = destdir.Replace(f.AFSL1Name, "");
+                    destdir = destdir.Substring(0, destdir.Length - f.AFSL1Name.Length);
                     string[] str = destdir.Split('\\');
                     string s = str[0];
                     // Starts at the drive part and stops before the last element, which is the
@@ -204,15 +204,24 @@ namespace Folder_Sync_Lord.Windows
                 pbStatus.Value = bgwrkr.filesdeleted + bgwrkr.filescopiedmod + bgwrkr.filescopiednew;
             } while (bgwrkr.completed == false);
 
-            // Always true once the loop exits, so an interrupted run is also labelled Completed.
+            // Always true once the loop exits. A stopped run keeps its progress, is labelled
+            // Interrupted and can be started again now that its worker has finished.
             if (bgwrkr.completed == true)
             {
                 tDeletedFiles.Text = bgwrkr.filesdeleted.ToString();
                 tDeletedFolders.Text = bgwrkr.foldersdeleted.ToString();
                 tModified.Text = bgwrkr.filescopiedmod.ToString();
                 tNew.Text = bgwrkr.filescopiednew.ToString();
-                pbStatus.Value = pbStatus.Maximum;
-                tStatus.Text = "Completed";
+                if (stop == true)
+                {
+                    tStatus.Text = "Interrupted";
+                    button1.IsEnabled = true;
+                }
+                else
+                {
+                    pbStatus.Value = pbStatus.Maximum;
+                    tStatus.Text = "Completed";
+                }
             }
 
 
@@ -237,10 +246,9 @@ namespace Folder_Sync_Lord.Windows
 
         private void button2_Click(object sender, RoutedEventArgs e)
         {
-            // Only sets the flag; the running loop in button1_Click sees it on its next pass and
-            // cancels the worker.
+            // Only sets the flag; the running loop in button1_Click sees it on its next pass,
+            // cancels the worker and enables Start again once the worker has finished.
             stop = true;
-            button1.IsEnabled = true;
             button2.IsEnabled = false;
         }
 

@@ -101,30 +101,36 @@ namespace Folder_Sync_Lord.Windows
             TreeViewItem tvi = (TreeViewItem)tvExplorer.SelectedItem;
            
 
-            string nodePath = txtbxPath.Text;
+            // The folder is made under the selected tree item, where its node goes; with nothing
+            // selected it is made under the path in the text box and no node is added.
+            string nodePath = tvi == null ? txtbxPath.Text : tvi.Tag.ToString();
             // Tries "New Folder0" to "New Folder100" and creates the first free name; if all 101
-            // exist, nothing is created.
-            for (int v = 0; v <= 100; v++)
+            // exist, nothing is created. A folder that cannot be made is logged.
+            try
             {
-                if (!Directory.Exists(Path.Combine(nodePath, "New Folder" + v)))
+                for (int v = 0; v <= 100; v++)
                 {
-                    System.IO.Directory.CreateDirectory(Path.Combine(nodePath, "New Folder" + v));
-                    // The new node goes under the selected tree item, but the folder itself is
-                    // made under the path in the text box, so the two can differ if that text was
-                    // set another way.
-                    TreeViewItem mainNode = (TreeViewItem)tvExplorer.SelectedItem;
-                    TreeViewItem item = new TreeViewItem();
-                    item.Header = "New Folder" + v;
-                    item.Tag = Path.Combine(nodePath, "New Folder" + v);
-                    item.FontWeight = FontWeights.Normal;
-                    // The new node also gets the placeholder so it can be expanded like any loaded
-                    // folder.
-                    item.Items.Add(dNode);
-                    item.Expanded += new RoutedEventHandler(folder_Expanded);
-                    if (mainNode != null)
-                        mainNode.Items.Add(item);
-                    return;
+                    if (!Directory.Exists(Path.Combine(nodePath, "New Folder" + v)))
+                    {
+                        System.IO.Directory.CreateDirectory(Path.Combine(nodePath, "New Folder" + v));
+                        TreeViewItem mainNode = (TreeViewItem)tvExplorer.SelectedItem;
+                        TreeViewItem item = new TreeViewItem();
+                        item.Header = "New Folder" + v;
+                        item.Tag = Path.Combine(nodePath, "New Folder" + v);
+                        item.FontWeight = FontWeights.Normal;
+                        // The new node also gets the placeholder so it can be expanded like any
+                        // loaded folder.
+                        item.Items.Add(dNode);
+                        item.Expanded += new RoutedEventHandler(folder_Expanded);
+                        if (mainNode != null)
+                            mainNode.Items.Add(item);
+                        return;
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                log.AppendLog("Explorer: " + ex.Message);
             }
         }
 
