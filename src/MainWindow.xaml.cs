@@ -268,15 +268,12 @@ namespace Folder_Sync_Lord
         {
             try
             {
-                string imagePath = "";
-
                 PKExplorer win = new PKExplorer();
                 win.Owner = this;
                 win.ShowDialog();
                 if (win.DialogResult == true)
                 {
-                    imagePath = win.SelectedImagePath;
-                    return imagePath;
+                    return win.SelectedFolderPath;
                 }
                 else
                 {

@@ -14,7 +14,7 @@ namespace Folder_Sync_Lord.Windows
     /// </summary>
     public partial class PKExplorer : Window
     {
-        public string SelectedImagePath { get; set; }
+        public string SelectedFolderPath { get; set; }
 
         /// <summary>
         /// Shared null placeholder put under every unopened node so the expand arrow shows before
@@ -29,10 +29,7 @@ namespace Folder_Sync_Lord.Windows
             
 
             Methods method = new Methods();
-            BitmapImage myBitmapImage;
-
-            myBitmapImage = method.GetImage(System.Windows.Forms.Application.StartupPath + @"\Data\img.jpg");
-            brdrAll.Background = new ImageBrush(myBitmapImage);
+            brdrAll.Background = new ImageBrush(method.GetImage(System.Windows.Forms.Application.StartupPath + @"\Data\img.jpg"));
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -86,7 +83,7 @@ namespace Folder_Sync_Lord.Windows
             try
             {
                 // The result is the text box content, whatever was last clicked or set at load.
-                SelectedImagePath = txtbxPath.Text;
+                SelectedFolderPath = txtbxPath.Text;
             }
             catch (Exception ex)
             {
@@ -113,7 +110,6 @@ namespace Folder_Sync_Lord.Windows
                     if (!Directory.Exists(Path.Combine(nodePath, "New Folder" + v)))
                     {
                         System.IO.Directory.CreateDirectory(Path.Combine(nodePath, "New Folder" + v));
-                        TreeViewItem mainNode = (TreeViewItem)tvExplorer.SelectedItem;
                         TreeViewItem item = new TreeViewItem();
                         item.Header = "New Folder" + v;
                         item.Tag = Path.Combine(nodePath, "New Folder" + v);
@@ -122,8 +118,8 @@ namespace Folder_Sync_Lord.Windows
                         // loaded folder.
                         item.Items.Add(dNode);
                         item.Expanded += new RoutedEventHandler(folder_Expanded);
-                        if (mainNode != null)
-                            mainNode.Items.Add(item);
+                        if (tvi != null)
+                            tvi.Items.Add(item);
                         return;
                     }
                 }
@@ -143,13 +139,13 @@ namespace Folder_Sync_Lord.Windows
                 // replacing it here means each folder is read from disk at most once.
                 if (item.Items[0] == dNode)
                 {
-                    string Path = item.Tag.ToString();
+                    string folderPath = item.Tag.ToString();
                     // Clearing before listing means a failed read, such as access denied, leaves
                     // the node empty instead of keeping the placeholder.
                     item.Items.Clear();
                     try
                     {
-                        foreach (string dir in System.IO.Directory.GetDirectories(Path))
+                        foreach (string dir in System.IO.Directory.GetDirectories(folderPath))
                         {
                             TreeViewItem subitem = new TreeViewItem();
                             // Shows only the last path segment; the full path stays in Tag for the
@@ -184,14 +180,14 @@ namespace Folder_Sync_Lord.Windows
                 if (selectedValue.IsExpanded == true)
                 {
                     selectedValue.IsExpanded = false;
-                    SelectedImagePath = selectedValue.Tag.ToString();
-                    txtbxPath.Text = SelectedImagePath;
+                    SelectedFolderPath = selectedValue.Tag.ToString();
+                    txtbxPath.Text = SelectedFolderPath;
                 }
                 else
                 {
                     selectedValue.IsExpanded = true;
-                    SelectedImagePath = selectedValue.Tag.ToString();
-                    txtbxPath.Text = SelectedImagePath;
+                    SelectedFolderPath = selectedValue.Tag.ToString();
+                    txtbxPath.Text = SelectedFolderPath;
                     // Setting IsExpanded has already raised Expanded when the node was shut, so
                     // this call only lists a node that was already marked expanded; the
                     // placeholder check stops a second listing.
