@@ -290,27 +290,27 @@ namespace Folder_Sync_Lord
         /// Enables or disables the inputs together for a run. Stop is always set to the opposite
         /// state.
         /// </summary>
-        private void EnDi(bool ende)
+        private void EnableInputs(bool enable)
         {
-            bSelectSource.IsEnabled = ende;
-            bClearSource.IsEnabled = ende;
-            tCompareSrc.IsEnabled = ende;
-            tCompareTrg.IsEnabled = ende;
-            bSelectTarget.IsEnabled = ende;
-            bClearTarget.IsEnabled = ende;
-            bList.IsEnabled = ende;
-            chkViewUFiles.IsEnabled = ende;
-            chkViewModFiles.IsEnabled = ende;
-            chkViewNewFiles.IsEnabled = ende;
-            lstbxSrc.IsEnabled = ende;
-            lstbxTrg.IsEnabled = ende;
-            menu1.IsEnabled = ende;
-            cManualFilters.IsEnabled = ende;
-            bAddFilter.IsEnabled = ende;
-            bRemoveFilter.IsEnabled = ende;
-            bClearFilter.IsEnabled = ende;
+            bSelectSource.IsEnabled = enable;
+            bClearSource.IsEnabled = enable;
+            tCompareSrc.IsEnabled = enable;
+            tCompareTrg.IsEnabled = enable;
+            bSelectTarget.IsEnabled = enable;
+            bClearTarget.IsEnabled = enable;
+            bList.IsEnabled = enable;
+            chkViewUFiles.IsEnabled = enable;
+            chkViewModFiles.IsEnabled = enable;
+            chkViewNewFiles.IsEnabled = enable;
+            lstbxSrc.IsEnabled = enable;
+            lstbxTrg.IsEnabled = enable;
+            menu1.IsEnabled = enable;
+            cManualFilters.IsEnabled = enable;
+            bAddFilter.IsEnabled = enable;
+            bRemoveFilter.IsEnabled = enable;
+            bClearFilter.IsEnabled = enable;
 
-            bStop.IsEnabled = !ende;
+            bStop.IsEnabled = !enable;
         }
 
         /// <summary>
@@ -389,7 +389,7 @@ namespace Folder_Sync_Lord
         /// after the '/' gives back index 3 in the input. Null entries are dropped. The list is
         /// passed by ref because the caller's variable is replaced with the sorted copy.
         /// </summary>
-        public void SSort(ref List<FileSL> inlist)
+        public void SortByFullName(ref List<FileSL> inlist)
         {
             List<FileSL> templist = new List<FileSL>();
             ArrayList list = new ArrayList();
@@ -628,7 +628,7 @@ namespace Folder_Sync_Lord
             tTrgNew.Text="0";
             tScannedElapsed.Text = "00:00:00.000";
 
-            EnDi(false);
+            EnableInputs(false);
            
             #region BOOKMARK
             bMerge.IsEnabled = false;
@@ -699,7 +699,7 @@ namespace Folder_Sync_Lord
 
             if (stop == true)
             {
-                EnDi(true);
+                EnableInputs(true);
                 return;
             }
             #endregion
@@ -754,7 +754,7 @@ namespace Folder_Sync_Lord
            
             if (stop == true)
             {
-                EnDi(true);
+                EnableInputs(true);
                 return;
             }
 
@@ -792,7 +792,7 @@ namespace Folder_Sync_Lord
                 {
                     bgw.bw.CancelAsync();
                     do { System.Windows.Forms.Application.DoEvents(); } while (bgw.completed != true);
-                    EnDi(true);
+                    EnableInputs(true);
                     return;
                 }
                 pbCompare.Value = bgw.cntr;
@@ -804,8 +804,8 @@ namespace Folder_Sync_Lord
             {
                 // Same and modified files are sorted by name for display. New files keep the
                 // worker's order.
-                FilesSrcN = bgw.FilesN; SSort(ref FilesSrcN);
-                FilesSrcMod = bgw.FilesMod; SSort(ref FilesSrcMod);
+                FilesSrcN = bgw.FilesN; SortByFullName(ref FilesSrcN);
+                FilesSrcMod = bgw.FilesMod; SortByFullName(ref FilesSrcMod);
                 FilesSrcNew = bgw.FilesNew;
                 tSrcSame.Text = bgw.FilesN.Count.ToString();
                 tSrcMod.Text = bgw.FilesMod.Count.ToString();
@@ -843,7 +843,7 @@ namespace Folder_Sync_Lord
                 {
                     bgw1.bw.CancelAsync();
                     do { System.Windows.Forms.Application.DoEvents(); } while (bgw1.completed != true);
-                    EnDi(true);
+                    EnableInputs(true);
                     return;
                 }
                 pbCompare.Value = bgw1.cntr;
@@ -853,8 +853,8 @@ namespace Folder_Sync_Lord
 
             if (bgw1.completed == true)
             {
-                FilesTrgN = bgw1.FilesN; SSort(ref FilesTrgN);
-                FilesTrgMod = bgw1.FilesMod; SSort(ref FilesTrgMod);
+                FilesTrgN = bgw1.FilesN; SortByFullName(ref FilesTrgN);
+                FilesTrgMod = bgw1.FilesMod; SortByFullName(ref FilesTrgMod);
                 FilesTrgNew = bgw1.FilesNew;
                 tTrgSame.Text = bgw1.FilesN.Count.ToString();
                 tTrgMod.Text = bgw1.FilesMod.Count.ToString();
@@ -865,11 +865,11 @@ namespace Folder_Sync_Lord
             // Merge is enabled only after both comparison passes finish. A stop returns earlier
             // and leaves it disabled.
             bMerge.IsEnabled = true;
-            EnDi(true);
+            EnableInputs(true);
 
             #region Bind the Lists
             // The categories are appended in a fixed order: same, then modified, then new.
-            // CheckMat uses the same order.
+            // BindLists uses the same order.
             List<FileSL> tmp1 = new List<FileSL>();
             List<FileSL> tmp2 = new List<FileSL>();
 
@@ -1000,7 +1000,7 @@ namespace Folder_Sync_Lord
         /// The source list drives scrolling. The target list follows both ways, and the two header
         /// strips follow horizontally so the column captions stay over their columns.
         /// </summary>
-        private void lbx1_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        private void lstbxSrc_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             ScrollViewer sv1 = GetDescendantByType(lstbxSrc, typeof(ScrollViewer)) as ScrollViewer;
             ScrollViewer sv2 = GetDescendantByType(lstbxTrg, typeof(ScrollViewer)) as ScrollViewer;
@@ -1020,7 +1020,7 @@ namespace Folder_Sync_Lord
         /// <summary>
         /// The target list drives only the source list. The source handler then moves the headers.
         /// </summary>
-        private void lbx2_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        private void lstbxTrg_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             ScrollViewer sv1 = GetDescendantByType(lstbxSrc, typeof(ScrollViewer)) as ScrollViewer;
             ScrollViewer sv2 = GetDescendantByType(lstbxTrg, typeof(ScrollViewer)) as ScrollViewer;
@@ -1035,7 +1035,7 @@ namespace Folder_Sync_Lord
         /// Rebuilds both list views from the current checkboxes, without scanning again. It runs on
         /// every check or uncheck, including during XAML load, and the try/catch covers that call.
         /// </summary>
-        private void CheckMat()
+        private void BindLists()
         {
             try
             {
@@ -1068,33 +1068,33 @@ namespace Folder_Sync_Lord
 
         private void chkViewUFiles_Checked(object sender, RoutedEventArgs e)
         {
-           CheckMat();
+           BindLists();
             
         }
 
         private void chkViewModFiles_Checked(object sender, RoutedEventArgs e)
         {
-            CheckMat();
+            BindLists();
         }
 
         private void chkViewNewFiles_Checked(object sender, RoutedEventArgs e)
         {
-            CheckMat();
+            BindLists();
         }
 
         private void chkViewUFiles_Unchecked(object sender, RoutedEventArgs e)
         {
-            CheckMat();
+            BindLists();
         }
 
         private void chkViewModFiles_Unchecked(object sender, RoutedEventArgs e)
         {
-           CheckMat();
+           BindLists();
         }
 
         private void chkViewNewFiles_Unchecked(object sender, RoutedEventArgs e)
         {
-            CheckMat();
+            BindLists();
         }
 
         

@@ -275,7 +275,7 @@ namespace Folder_Sync_Lord.Windows
         /// Keeps the column header strip aligned with the list by copying the list's horizontal
         /// offset to the header viewer.
         /// </summary>
-        private void lbx1_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        private void lCAll_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             ScrollViewer scrollViewer = GetDescendantByType(lCAll, typeof(ScrollViewer)) as ScrollViewer;
             ScrollViewer scrollViewer2 = GetDescendantByType(scrollViewer1, typeof(ScrollViewer)) as ScrollViewer;
