@@ -43,8 +43,7 @@ namespace Folder_Sync_Lord.Windows
             Methods mtd = new Methods();
             // The image is read from a Data folder beside the executable, so the window depends on
             // that file being deployed with it.
-            BitmapImage bi = mtd.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\img.jpg");
-            this.Background = new ImageBrush(bi);
+            this.Background = new ImageBrush(mtd.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\img.jpg"));
 
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -57,7 +56,7 @@ namespace Folder_Sync_Lord.Windows
             // first so they show before the run begins.
             if (autostart == true)
             {
-                button1_Click(sender, e);
+                bStart_Click(sender, e);
             }
         }
 
@@ -99,16 +98,15 @@ namespace Folder_Sync_Lord.Windows
         /// Runs the whole sync on the UI thread loop, pumping messages with DoEvents so counters
         /// and the Stop button stay live while the worker copies.
         /// </summary>
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void bStart_Click(object sender, RoutedEventArgs e)
         {
             stop = false;
-            button1.IsEnabled = false;
-            button2.IsEnabled = true;
+            bStart.IsEnabled = false;
+            bStop.IsEnabled = true;
 
             List<FileSL> FilesMod = new List<FileSL>();
             List<FileSL> FilesNewCopy = new List<FileSL>();
             List<FileSL> FilesNewDelete = new List<FileSL>();
-            List<FileSL> FilesAll = new List<FileSL>();
 
             string Source = src;
             string Target = trg;
@@ -215,7 +213,7 @@ namespace Folder_Sync_Lord.Windows
                 if (stop == true)
                 {
                     tStatus.Text = "Interrupted";
-                    button1.IsEnabled = true;
+                    bStart.IsEnabled = true;
                 }
                 else
                 {
@@ -241,15 +239,15 @@ namespace Folder_Sync_Lord.Windows
             lCAll.ItemsSource = AllF;
 
 
-            button2.IsEnabled = false;
+            bStop.IsEnabled = false;
         }
 
-        private void button2_Click(object sender, RoutedEventArgs e)
+        private void bStop_Click(object sender, RoutedEventArgs e)
         {
-            // Only sets the flag; the running loop in button1_Click sees it on its next pass,
+            // Only sets the flag; the running loop in bStart_Click sees it on its next pass,
             // cancels the worker and enables Start again once the worker has finished.
             stop = true;
-            button2.IsEnabled = false;
+            bStop.IsEnabled = false;
         }
 
         /// <summary>
