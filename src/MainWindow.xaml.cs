@@ -80,7 +80,6 @@ namespace Folder_Sync_Lord
         {
             InitializeComponent();
 
-            Methods mth = new Methods();
             this.Background = new ImageBrush(mth.GetImage(System.Windows.Forms.Application.StartupPath + @"\Data\img.jpg"));
                   
             Starting();
@@ -120,22 +119,18 @@ namespace Folder_Sync_Lord
             //Load data
             miMTO.IsChecked = appdata.mMulti;
             miAuto.IsChecked = appdata.mAuto;
-                       
-            ArrayList tsources = appdata.mSources;
-            ArrayList ttargets = appdata.mTargets;
-            ArrayList tfilters = appdata.mFilters;
 
-            foreach (string ts in tsources)
+            foreach (string ts in appdata.mSources)
             {
                 tCompareSrc.Items.Add(ts);
             }
 
-            foreach (string tt in ttargets)
+            foreach (string tt in appdata.mTargets)
             {
                 tCompareTrg.Items.Add(tt);
             }
 
-            foreach (string tf in tfilters)
+            foreach (string tf in appdata.mFilters)
             {
                 cManualFilters.Items.Add(tf);
             }
@@ -147,14 +142,10 @@ namespace Folder_Sync_Lord
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             // Placement is rounded to whole units before it is saved.
-            double atop = Math.Round(this.Top, 0);
-            appdata.mTop = atop;
-            atop = Math.Round(this.Left, 0);
-            appdata.mLeft = atop;
-            atop = Math.Round(this.Height, 0);
-            appdata.mHeigth = atop;
-            atop = Math.Round(this.Width, 0);
-            appdata.mWidth = atop;
+            appdata.mTop = Math.Round(this.Top, 0);
+            appdata.mLeft = Math.Round(this.Left, 0);
+            appdata.mHeigth = Math.Round(this.Height, 0);
+            appdata.mWidth = Math.Round(this.Width, 0);
             appdata.mWindowState = this.WindowState == System.Windows.WindowState.Maximized;
                       
             //Save List Values From Comboboxes
@@ -218,13 +209,9 @@ namespace Folder_Sync_Lord
                 appdata.mFirstRun = false;
                 appdata.mMulti = true;
                 appdata.mAuto = false;
-                ArrayList sources=new ArrayList();
-                ArrayList targets=new ArrayList();
-                ArrayList filters=new ArrayList();
-
-                appdata.mSources = sources;
-                appdata.mTargets = targets;
-                appdata.mFilters = filters;
+                appdata.mSources = new ArrayList();
+                appdata.mTargets = new ArrayList();
+                appdata.mFilters = new ArrayList();
                 appdata.mLatestSource = "";
                 appdata.mLatestTarget = "";
 
@@ -399,7 +386,7 @@ namespace Folder_Sync_Lord
                 FileSL fsl = inlist[i];
                 if (fsl != null)
                 {
-                    list.Add(fsl.AFSL2FullName.ToString() + @"/" + i);
+                    list.Add(fsl.AFSL2FullName + @"/" + i);
                 }
             }
 
@@ -409,10 +396,8 @@ namespace Folder_Sync_Lord
 
             for (int i = 0; i <= list.Count - 1; i++)
             {
-                string tmp = list[i].ToString();
-                string[] arr1 = tmp.Split('/');
-                int tmp1 = int.Parse(arr1[1]);
-                templist.Add(inlist[tmp1]);
+                int index = int.Parse(list[i].ToString().Split('/')[1]);
+                templist.Add(inlist[index]);
             }
             // Replaces the caller's list and leaves the original list untouched.
             inlist = templist;
@@ -657,27 +642,25 @@ namespace Folder_Sync_Lord
             tCompareStatus.Text ="Compare: Scanning Source";
             
                         
-            ArrayList a1 = new ArrayList();          
-            ArrayList b1 = new ArrayList();
-            string p1 = tCompareSrc.Text;
+            ArrayList sourceFilters = new ArrayList();
             // With no filters entered, everything is matched with "*.*".
             if (cManualFilters.Items.Count > 0)
             {
                 foreach (string s in cManualFilters.Items)
                 {
-                    b1.Add(s);
+                    sourceFilters.Add(s);
                 }
 
             }
             else
             {
-                b1.Add("*.*");
+                sourceFilters.Add("*.*");
             }
 
             SrcTrg inf1 = new SrcTrg();
-            inf1.A1STSource=p1;
-            inf1.A2STTargets=a1;
-            inf1.A3STFilters=b1;
+            inf1.A1STSource=tCompareSrc.Text;
+            inf1.A2STTargets=new ArrayList();
+            inf1.A3STFilters=sourceFilters;
             inf1.A4STTotalFiles=0;
             inf1.A5STTotalFolders=0;
             inf1.A6STTotalSize=0;
@@ -711,27 +694,24 @@ namespace Folder_Sync_Lord
            
 
 
-            ArrayList a2 = new ArrayList();
-         
-            ArrayList b2 = new ArrayList();
-            string p2 = tCompareTrg.Text;
+            ArrayList targetFilters = new ArrayList();
             if (cManualFilters.Items.Count > 0)
             {
                 foreach (string s in cManualFilters.Items)
                 {
-                    b2.Add(s);
+                    targetFilters.Add(s);
                 }
 
             }
             else
             {
-                b2.Add("*.*");
+                targetFilters.Add("*.*");
             }
 
             SrcTrg inf2 = new SrcTrg();
-            inf2.A1STSource = p2;
-            inf2.A2STTargets = a2;
-            inf2.A3STFilters = b2;
+            inf2.A1STSource = tCompareTrg.Text;
+            inf2.A2STTargets = new ArrayList();
+            inf2.A3STFilters = targetFilters;
             inf2.A4STTotalFiles = 0;
             inf2.A5STTotalFolders = 0;
             inf2.A6STTotalSize = 0;
@@ -870,34 +850,34 @@ namespace Folder_Sync_Lord
             #region Bind the Lists
             // The categories are appended in a fixed order: same, then modified, then new.
             // BindLists uses the same order.
-            List<FileSL> tmp1 = new List<FileSL>();
-            List<FileSL> tmp2 = new List<FileSL>();
+            List<FileSL> FilesSrcTMP = new List<FileSL>();
+            List<FileSL> FilesTrgTMP = new List<FileSL>();
 
             if (this.chkViewUFiles.IsChecked == true)
             {
-                tmp1.AddRange(FilesSrcN);
-                tmp2.AddRange(FilesTrgN);
+                FilesSrcTMP.AddRange(FilesSrcN);
+                FilesTrgTMP.AddRange(FilesTrgN);
             }
 
             if (this.chkViewModFiles.IsChecked == true)
             {
-                tmp1.AddRange(FilesSrcMod); 
-                tmp2.AddRange(FilesTrgMod);
+                FilesSrcTMP.AddRange(FilesSrcMod); 
+                FilesTrgTMP.AddRange(FilesTrgMod);
             }
 
             if (this.chkViewNewFiles.IsChecked == true)
             {
-                tmp1.AddRange(FilesSrcNew); 
-                tmp2.AddRange(FilesTrgNew);
+                FilesSrcTMP.AddRange(FilesSrcNew); 
+                FilesTrgTMP.AddRange(FilesTrgNew);
             }
 
             // Clearing ItemsSource first makes the ListBox rebuild even if the same list instance
             // were assigned again.
             lstbxSrc.ItemsSource = null; 
-            lstbxSrc.ItemsSource = tmp1;
+            lstbxSrc.ItemsSource = FilesSrcTMP;
 
             lstbxTrg.ItemsSource = null; 
-            lstbxTrg.ItemsSource = tmp2;
+            lstbxTrg.ItemsSource = FilesTrgTMP;
             #endregion
 
             tCompareStatus.Text = "Completed";
@@ -939,11 +919,9 @@ namespace Folder_Sync_Lord
             ExecutionTime = ExecutionStopTime - ExecutionStartTime;
             try
             {
-                string tmp1 = "{0:00}:{1:00}:{2:00}.{3:000}";//00:00:00.000
-                // Hours come from TotalHours rather than Hours, so runs over a day keep counting
-                // up, e.g. 25:03:07.250 rather than wrapping to 01.
-                string tmp = String.Format(tmp1, (int)ExecutionTime.TotalHours, this.ExecutionTime.Minutes, this.ExecutionTime.Seconds, this.ExecutionTime.Milliseconds);
-                tScannedElapsed.Text = tmp;
+                // Shown as 00:00:00.000. Hours come from TotalHours rather than Hours, so runs over
+                // a day keep counting up, e.g. 25:03:07.250 rather than wrapping to 01.
+                tScannedElapsed.Text = String.Format("{0:00}:{1:00}:{2:00}.{3:000}", (int)ExecutionTime.TotalHours, this.ExecutionTime.Minutes, this.ExecutionTime.Seconds, this.ExecutionTime.Milliseconds);
             }
             catch { }
 
