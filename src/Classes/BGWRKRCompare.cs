@@ -102,11 +102,8 @@ namespace Folder_Sync_Lord.Classes
         /// </summary>
         public void Compare()
         {
-            bool tr = true;
-            
             string fnt = "";
-            string[] arr = (string[])FilesFullNameTMP.ToArray(typeof(string));
-            for (int i = 0; i <= arr.Length - 1; i++)
+            for (int i = 0; i <= FilesFullNameTMP.Count - 1; i++)
             {
                 cntr = cntr + 1;
                 // Maps the source path to its mirrored target path by replacing every occurrence
@@ -134,7 +131,7 @@ namespace Folder_Sync_Lord.Classes
 
                         FilesMod.Add(fd);
                     }
-                    else if (t == tr)
+                    else
                     {
                         FileSL fd = new FileSL();
                         fd.AFSL1Name = FilesNameTMP[i].ToString();
@@ -286,8 +283,6 @@ namespace Folder_Sync_Lord.Classes
         /// </summary>
         private void Calc1()
         {
-            bool tr = true;
-
             string fnt = "";
 
             for (int i = 0; i <= cnt && i < FilesFullNameTMP.Count; i++)
@@ -311,7 +306,7 @@ namespace Folder_Sync_Lord.Classes
 
                         FilesMod1.Add(fd);
                     }
-                    else if (t == tr)
+                    else
                     {
                         FileSL fd = new FileSL();
                         fd.AFSL1Name = FilesNameTMP[i].ToString();
@@ -343,8 +338,6 @@ namespace Folder_Sync_Lord.Classes
 
         private void Calc2()
         {
-            bool tr = true;
-
             string fnt = "";
 
             // Second range, indexes cnt + 1 to 2 × cnt.
@@ -369,7 +362,7 @@ namespace Folder_Sync_Lord.Classes
 
                         FilesMod2.Add(fd);
                     }
-                    else if (t == tr)
+                    else
                     {
                         FileSL fd = new FileSL();
                         fd.AFSL1Name = FilesNameTMP[i].ToString();
@@ -401,8 +394,6 @@ namespace Folder_Sync_Lord.Classes
 
         private void Calc3()
         {
-            bool tr = true;
-
             string fnt = "";
 
             // Third range, indexes 2 × cnt + 1 to 3 × cnt.
@@ -427,7 +418,7 @@ namespace Folder_Sync_Lord.Classes
 
                         FilesMod3.Add(fd);
                     }
-                    else if (t == tr)
+                    else
                     {
                         FileSL fd = new FileSL();
                         fd.AFSL1Name = FilesNameTMP[i].ToString();
@@ -459,8 +450,6 @@ namespace Folder_Sync_Lord.Classes
 
         private void Calc4()
         {
-            bool tr = true;
-
             string fnt = "";
 
             // Last range, from 3 × cnt + 1 to the end of the list, so it also takes any leftover
@@ -486,7 +475,7 @@ namespace Folder_Sync_Lord.Classes
 
                         FilesMod4.Add(fd);
                     }
-                    else if (t == tr)
+                    else
                     {
                         FileSL fd = new FileSL();
                         fd.AFSL1Name = FilesNameTMP[i].ToString();
@@ -522,8 +511,6 @@ namespace Folder_Sync_Lord.Classes
         /// </summary>
         private void Calc5()
         {
-            bool tr = true;
-
             string fnt = "";
 
             for (int i = cnt + cnt + cnt + cnt+1; i <= FilesFullNameTMP.Count - 1; i++)
@@ -547,7 +534,7 @@ namespace Folder_Sync_Lord.Classes
 
                         FilesMod.Add(fd);
                     }
-                    else if (t == tr)
+                    else
                     {
                         FileSL fd = new FileSL();
                         fd.AFSL1Name = FilesNameTMP[i].ToString();

@@ -49,9 +49,7 @@ namespace Folder_Sync_Lord.Classes
             // The reader is closed even when the XML does not match AppData.
             using (TextReader reader = new StreamReader(filename))
             {
-                AppData serAppData = (AppData)serializer.Deserialize(reader);
-
-                return serAppData;
+                return (AppData)serializer.Deserialize(reader);
             }
         }
     }
